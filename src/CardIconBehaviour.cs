@@ -23,7 +23,7 @@ public class CardIconBehaviour : MonoBehaviour
 
     public void init(WorldBehaviour.CardTypes type)
     {
-        if (type == WorldBehaviour.CardTypes.bronze)
+        if (type == WorldBehaviour.CardTypes.stat)
         {
             sprite.SetSprite("firefootbronze");
             anim.Sprite.color = new Color(236/255f, 172/255f, 52/255f);

@@ -238,7 +238,6 @@ public class MiddleButtons : MonoBehaviour {
 			
 			gameModel.wordsManager.SetNextLetters();
 			
-			gameModel.debitCrystals(50);
 			LeanTween.moveLocalX(btnFinalWord, 10 , 0.5f).setOnComplete(()=>{
 				animation.show(50);
 			});

@@ -87,4 +87,8 @@ public class tk2dButton : MonoBehaviour
 	}
 }
 
-namespace tk2dRuntime.TileMap { }
+// The scripts only import this namespace; a namespace exists in another assembly only with a type.
+namespace tk2dRuntime.TileMap
+{
+	public class TileInfo { }
+}
