@@ -95,13 +95,9 @@ public class GameModel
 	public int getRandomSkin()
 	{
 		var owned = new List<int>();
-		foreach (int id in WorldBehaviour.Instance.getSkinListForRandom())
+		foreach (var ball in WorldBehaviour.Instance.balls)
 		{
-			if (boughtchars[id] == 1) owned.Add(id);
-		}
-		for (int id = 1; id < WorldBehaviour.Instance.totalMaterials && owned.Count == 0; id++)
-		{
-			if (boughtchars[id] == 1) owned.Add(id);
+			if (ball.skin != 0 && boughtchars[ball.skin] == 1) owned.Add(ball.skin);
 		}
 		return owned.Count == 0 ? 0 : owned[UnityEngine.Random.Range(0, owned.Count)];
 	}

@@ -99,7 +99,8 @@ public static class PrefsManager
 		game.bestScore = PlayerPrefs.GetInt("best", 0);
 		game.skin = PlayerPrefs.GetInt("skin", 0);
 		game.scoreForMinigame = PlayerPrefs.GetInt("star", 0);
-		string balls = PlayerPrefs.GetString("balls", "");
+		// A new player owns the random card and the first ball.
+		string balls = PlayerPrefs.GetString("balls", "1,1");
 		if (balls != "")
 		{
 			int[] saved = balls.Split(',').Select(int.Parse).ToArray();

@@ -146,6 +146,15 @@ namespace UnityEngine
 		public static float Sin(float f) { return MathF.Sin(f); }
 		public static float Sqrt(float f) { return MathF.Sqrt(f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+
+		/// <summary>The shortest difference between two angles, -180..180.</summary>
+		public static float DeltaAngle(float current, float target)
+		{
+			float d = (target - current) % 360f;
+			if (d > 180f) d -= 360f;
+			if (d < -180f) d += 360f;
+			return d;
+		}
 	}
 
 	public static class Random
