@@ -203,6 +203,12 @@ namespace UnityEngine
 
 		public void SetParent(Transform p) { SetParent(p, true); }
 
+		internal void Detach()
+		{
+			if (parentTransform != null) parentTransform.children.Remove(this);
+			parentTransform = null;
+		}
+
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (ReferenceEquals(p, parentTransform)) return;

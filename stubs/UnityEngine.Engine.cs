@@ -188,15 +188,25 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>The whole tree gets its OnDisable and OnDestroy calls before any of it is gone.</summary>
 		static void DestroyTree(GameObject go)
 		{
 			if (go.destroyed) return;
-			bool active = go.activeInHierarchy;
-			foreach (var child in go.transform.children.ToArray()) DestroyTree(child.owner);
-			foreach (var c in go.components.ToArray()) DestroyComponent(c, active);
-			go.transform.SetParent(null, false);
-			go.destroyed = true;
-			objects.Remove(go);
+			var tree = go.Tree().ToArray();
+			var active = tree.Where(o => o.activeInHierarchy).ToArray();
+			foreach (var o in tree)
+				foreach (var c in o.components.ToArray())
+				{
+					if (active.Contains(o) && c.awoken && c is Behaviour b && b.enabled) Invoke(c, "OnDisable", null, false);
+					if (c.awoken) Invoke(c, "OnDestroy", null, false);
+				}
+			foreach (var o in tree)
+			{
+				foreach (var c in o.components) c.destroyed = true;
+				o.destroyed = true;
+				objects.Remove(o);
+			}
+			go.transform.Detach();
 		}
 
 		static void DestroyComponent(Component c, bool active)
@@ -204,7 +214,7 @@ namespace UnityEngine
 			if (active && c.awoken && c is Behaviour b && b.enabled) Invoke(c, "OnDisable", null, false);
 			if (c.awoken) Invoke(c, "OnDestroy", null, false);
 			c.destroyed = true;
-			if (!(c is Transform)) c.owner.components.Remove(c);
+			c.owner.components.Remove(c);
 		}
 
 		/// <summary>
