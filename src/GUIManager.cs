@@ -136,8 +136,10 @@ public class GUIManager : MonoBehaviour
 		bg.color = c;
 	}
 
+	/// <summary>The shop takes the whole screen; the start menu goes.</summary>
 	public void openShop()
 	{
+		startView.gameObject.SetActive(false);
 		shop.gameObject.SetActive(true);
 	}
 
