@@ -1,7 +1,8 @@
 // Stand-in for 2D Toolkit: sprites (a sprite name and a colour), sprite animators whose clips last a
 // given time and then raise AnimationCompleted, and the legacy button. A tap on a button raises
 // ButtonDownEvent, ButtonUpEvent and ButtonPressedEvent and sends messageName to targetObject, only
-// while the button is enabled and its object active.
+// while the button is enabled, its object active and its collider, where it has one, enabled (a
+// touch finds a button through its collider).
 using System;
 using UnityEngine;
 
@@ -78,7 +79,8 @@ public class tk2dButton : MonoBehaviour
 	/// <summary>A press and release on the button; false when it takes no input.</summary>
 	public bool Tap()
 	{
-		if (!enabled || !gameObject.activeInHierarchy) return false;
+		var hit = GetComponent<Collider>();
+		if (!enabled || !gameObject.activeInHierarchy || (hit != null && !hit.enabled)) return false;
 		if (ButtonDownEvent != null) ButtonDownEvent(this);
 		if (ButtonUpEvent != null) ButtonUpEvent(this);
 		if (ButtonPressedEvent != null) ButtonPressedEvent(this);

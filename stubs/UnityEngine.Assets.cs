@@ -65,8 +65,10 @@ namespace UnityEngine
 	{
 		public float duration { get; set; } = 1;
 		public bool isPlaying { get; private set; }
+		/// <summary>Playback time; only Simulate moves it here.</summary>
+		public float time { get; private set; }
 		public void Play() { isPlaying = true; }
-		public void Simulate(float t, bool withChildren, bool restart) { }
+		public void Simulate(float t, bool withChildren, bool restart) { time = restart ? t : time + t; }
 	}
 
 	public sealed class AudioSource : Behaviour
