@@ -543,13 +543,10 @@ public class JobTests : IDisposable
 		Engine.Frames(60);
 		var particles = Game.Find("daily/particles").GetComponent<ParticleSystem>();
 		Assert.True(particles.gameObject.activeInHierarchy);
-		// The particles' playback time, which Simulate advances.
-		var time = typeof(ParticleSystem).GetProperty("time");
-		Assert.NotNull(time);
-		float before = (float)time.GetValue(particles);
+		float before = particles.time;
 		Time.timeScale = 0;
 		Engine.Frames(60);
-		Assert.Equal(before + 1, (float)time.GetValue(particles), 1);
+		Assert.Equal(before + 1, particles.time, 1);
 	}
 
 	[Fact]
