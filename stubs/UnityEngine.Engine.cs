@@ -376,16 +376,12 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
-		public static float unscaledTime { get; private set; }
-		public static int frameCount { get; private set; }
 
 		internal static void Step()
 		{
 			unscaledDeltaTime = FrameTime;
 			deltaTime = FrameTime * timeScale;
 			time += deltaTime;
-			unscaledTime += unscaledDeltaTime;
-			frameCount++;
 		}
 	}
 

@@ -67,9 +67,7 @@ namespace UnityEngine
 		}
 
 		public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out var v) && int.TryParse(v, out var i) ? i : defaultValue; }
-		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out var v) ? v : defaultValue; }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
 		public static void SetInt(string key, int value) { Set(key, value.ToString()); }
 		public static void SetString(string key, string value) { Set(key, value); }
