@@ -395,6 +395,7 @@ public static class GameScene
 		Label("title", best.lblBest.transform, "", "best");
 		best.lblCoins = Obj("lblCoins", score.transform, 5, -1);
 		best.lblCoinsText = Label("text", best.lblCoins.transform);
+		best.lblCoinsText.gameObject.AddComponent<CrystalLabel>().text = best.lblCoinsText;
 
 		var anim = CoinAnim("coinAnimation", t);
 		var share = Button("btnShare", t, "clickShare", null, 0, -5).gameObject;

@@ -27,6 +27,7 @@ public class MinigameProgress : MonoBehaviour {
 		// Adds round score only until the total reaches 200; a full star takes no more.
 		if(game.scoreForMinigame < 200) {
 			game.scoreForMinigame += game.Score;
+			PrefsManager.saveGame();
 			// Target frame in percent, e.g. a total of 150 gives 75.
 			int scale = Mathf.RoundToInt(Mathf.Clamp(game.scoreForMinigame / 200f, 0, 1) * 100);
 			this.scale = scale;

@@ -152,7 +152,8 @@ namespace UnityEngine
 		internal readonly List<Transform> children = new List<Transform>();
 
 		public Vector3 localPosition { get; set; }
-		public Quaternion localRotation { get; set; } = Quaternion.identity;
+		Quaternion localRotationValue = Quaternion.identity;
+		public Quaternion localRotation { get { return localRotationValue; } set { localRotationValue = Quaternion.Normalize(value); } }
 		public Vector3 localScale { get; set; } = Vector3.one;
 
 		public Transform parent { get { return parentTransform; } set { SetParent(value); } }

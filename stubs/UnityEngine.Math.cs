@@ -96,7 +96,12 @@ namespace UnityEngine
 		{
 			t = Mathf.Clamp01(t);
 			float sign = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w < 0 ? -1 : 1;
-			var q = new Quaternion(a.x + (b.x * sign - a.x) * t, a.y + (b.y * sign - a.y) * t, a.z + (b.z * sign - a.z) * t, a.w + (b.w * sign - a.w) * t);
+			return Normalize(new Quaternion(a.x + (b.x * sign - a.x) * t, a.y + (b.y * sign - a.y) * t, a.z + (b.z * sign - a.z) * t, a.w + (b.w * sign - a.w) * t));
+		}
+
+		/// <summary>Brings a rotation back to unit length, as the engine keeps every rotation.</summary>
+		internal static Quaternion Normalize(Quaternion q)
+		{
 			float n = MathF.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
 			return new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
 		}

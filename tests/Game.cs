@@ -143,7 +143,7 @@ static class Game
 	/// Plays as a player who watches the coming gate and holds while the ball would meet its wall,
 	/// until the condition holds; false when it never did.
 	/// </summary>
-	public static bool Steer(Func<bool> done, int max = 4000)
+	public static bool Steer(Func<bool> done, int max = 12000)
 	{
 		var pipes = typeof(PipeSystem).GetField("pipes", BindingFlags.Instance | BindingFlags.NonPublic);
 		for (int i = 0; i < max && !done(); i++)

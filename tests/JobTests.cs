@@ -62,9 +62,9 @@ public class JobTests : IDisposable
 		Engine.Frames(30);
 		Engine.Hold(false);
 		Assert.Equal(70, player.getRotation(), 0);
-		Assert.True(Game.PlayTo(3));
+		Assert.True(Game.PlayTo(40));
 		int score = Game.Model.Score;
-		Assert.True(score >= 3);
+		Assert.True(score >= 40);
 		Assert.True(Game.Printed("sound: gate3"));
 		Assert.Contains(Engine.Lines, l => l.StartsWith("analytics: finish_game {collision: ") && l.EndsWith(", score: " + score + "}"));
 		Assert.True(Game.Until(() => Ball.State == Avatar.INIT, 300));
@@ -158,6 +158,7 @@ public class JobTests : IDisposable
 		Assert.True(Game.Active("score/crown"));
 		Assert.Equal(score, PlayerPrefs.GetInt("best", 0));
 		Assert.Equal(Mathf.RoundToInt((100 + score) / 2f), Game.Find("score/star").GetComponent<SwfClip>().currentFrame);
+		Assert.Equal(100 + score, PlayerPrefs.GetInt("star", 0));
 		Assert.Equal(new[] { "btnFinalWord" }, MiddleShown());
 		Game.Tap("final/btnReplay");
 		Engine.Frames(2);
@@ -205,6 +206,7 @@ public class JobTests : IDisposable
 		Assert.True(Game.Until(() => Program.Tap("prize/btnPrize"), 600));
 		Assert.True(Game.Until(() => Game.Active("final/newPrize"), 600));
 		Assert.Contains(Game.Model.Coins - coins, Options.PRIZE_COINS_VALUE.Take(4));
+		Assert.Equal(Game.Model.Coins.ToString(), Game.Text("score/lblCoins/text"));
 		Assert.False(PrizeManager.Instance.prize.giftEnable);
 		Assert.StartsWith("5:59:", PrizeManager.Instance.TimerText);
 		Assert.True(Game.Until(() => Program.Tap("btnGetPrize"), 120));
@@ -306,6 +308,7 @@ public class JobTests : IDisposable
 		Assert.True(Game.Until(() => Program.Tap("middle/btnFinalWord"), 300));
 		Engine.Frames(200);
 		Assert.Equal(coins + 50, Game.Model.Coins);
+		Assert.Equal((coins + 50).ToString(), Game.Text("score/lblCoins/text"));
 		Assert.Equal("____", Game.Model.wordsManager.GetWord());
 		Assert.Equal("P", Game.Model.wordsManager.GetNextLetter());
 		Assert.Equal(1, PlayerPrefs.GetInt("word", 0));
@@ -348,7 +351,7 @@ public class JobTests : IDisposable
 			Assert.Equal("タップしてスタート", start.text);
 			Assert.Equal("ierogliph", start.font.name);
 			var day = Game.Find("day0/lblDay").GetComponent<TextMeshPro>();
-			Assert.Equal("日目 1", day.text);
+			Assert.Equal("デイ 1", day.text);
 			Assert.Equal("ierogliph", day.font.name);
 		}
 		finally
