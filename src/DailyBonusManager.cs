@@ -30,7 +30,10 @@ public class DailyBonusManager
 	public int currentDay()
 	{
 		string yesterday = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd");
-		if (PlayerPrefs.GetString("daily_date", "") != yesterday) return 0;
+		if (PlayerPrefs.GetString("daily_date", "") != yesterday)
+		{
+			return 0;
+		}
 		return (PlayerPrefs.GetInt("daily_day", 0) + 1) % REWARD.Length;
 	}
 
@@ -41,7 +44,10 @@ public class DailyBonusManager
 
 	void onCollect(LTEvent e)
 	{
-		if (!bonusAvailable()) return;
+		if (!bonusAvailable())
+		{
+			return;
+		}
 		PlayerPrefs.SetInt("daily_day", currentDay());
 		PlayerPrefs.SetString("daily_date", today());
 	}

@@ -109,7 +109,10 @@ public class GUIManager : MonoBehaviour
 	public void loseGame()
 	{
 		continuePopup.gameObject.SetActive(false);
-		if (roundOver) return;
+		if (roundOver)
+		{
+			return;
+		}
 		roundOver = true;
 		GameModel.GetInstance().finishRound();
 		if (lblScore.activeSelf)

@@ -33,8 +33,14 @@ public class GameAudio : MonoBehaviour
 
 	void Update()
 	{
-		if (!loop.isPlaying) return;
+		if (!loop.isPlaying)
+		{
+			return;
+		}
 		loop.volume = Mathf.Clamp(loop.volume + bgVolume * Time.deltaTime, minVolume, 1);
-		if (loop.volume <= 0) loop.Stop();
+		if (loop.volume <= 0)
+		{
+			loop.Stop();
+		}
 	}
 }

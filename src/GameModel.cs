@@ -66,13 +66,19 @@ public class GameModel
 	public void addScore(int n)
 	{
 		score += n;
-		if (ScoreBinding != null) ScoreBinding(score);
+		if (ScoreBinding != null)
+		{
+			ScoreBinding(score);
+		}
 	}
 
 	public void resetScore()
 	{
 		score = 0;
-		if (ScoreBinding != null) ScoreBinding(score);
+		if (ScoreBinding != null)
+		{
+			ScoreBinding(score);
+		}
 	}
 
 	/// <summary>Adds n coins, despite the name; every caller credits.</summary>
@@ -80,14 +86,20 @@ public class GameModel
 	{
 		coins += n;
 		PrefsManager.saveGame();
-		if (CrystalBinding != null) CrystalBinding(coins);
+		if (CrystalBinding != null)
+		{
+			CrystalBinding(coins);
+		}
 	}
 
 	/// <summary>Keeps the best score and tells whether this round beat it.</summary>
 	public void finishRound()
 	{
 		newBest = score > bestScore;
-		if (newBest) bestScore = score;
+		if (newBest)
+		{
+			bestScore = score;
+		}
 		PrefsManager.saveGame();
 	}
 
@@ -97,7 +109,10 @@ public class GameModel
 		var owned = new List<int>();
 		foreach (var ball in WorldBehaviour.Instance.balls)
 		{
-			if (ball.skin != 0 && boughtchars[ball.skin] == 1) owned.Add(ball.skin);
+			if (ball.skin != 0 && boughtchars[ball.skin] == 1)
+			{
+				owned.Add(ball.skin);
+			}
 		}
 		return owned.Count == 0 ? 0 : owned[UnityEngine.Random.Range(0, owned.Count)];
 	}
@@ -107,7 +122,10 @@ public class GameModel
 		int n = 0;
 		foreach (var ball in WorldBehaviour.Instance.balls)
 		{
-			if (boughtchars[ball.skin] == 1) n++;
+			if (boughtchars[ball.skin] == 1)
+			{
+				n++;
+			}
 		}
 		return n;
 	}
@@ -122,7 +140,10 @@ public class GameModel
 	{
 		foreach (int id in WorldBehaviour.Instance.getSkinListForRandom())
 		{
-			if (boughtchars[id] == 0) return true;
+			if (boughtchars[id] == 0)
+			{
+				return true;
+			}
 		}
 		return false;
 	}
@@ -150,7 +171,10 @@ public class GameModel
 					coins -= ItemStatic.COST;
 					lastBought = id;
 					openCharByID(id);
-					if (CrystalBinding != null) CrystalBinding(coins);
+					if (CrystalBinding != null)
+					{
+						CrystalBinding(coins);
+					}
 					break;
 				}
 			}

@@ -10,7 +10,6 @@ using UnityEngine;
 public class Locale
 {
 	readonly Dictionary<string, string> texts = new Dictionary<string, string>();
-	readonly Dictionary<string, string> english = new Dictionary<string, string>();
 	readonly string current;
 
 	public Locale()
@@ -27,9 +26,7 @@ public class Locale
 		for (int i = 1; i < lines.Length; i++)
 		{
 			string[] cells = lines[i].Split('\t');
-			if (cells.Length < 2) continue;
-			english[cells[0]] = cells[1];
-			if (column < cells.Length && cells[column] != "") texts[cells[0]] = cells[column];
+			texts[cells[0]] = cells[column];
 		}
 	}
 
@@ -51,11 +48,10 @@ public class Locale
 		get { return current; }
 	}
 
-	/// <summary>Falls back to English, then to the key itself.</summary>
+	/// <summary>Falls back to the key itself.</summary>
 	public string textByKey(string key)
 	{
 		string text;
-		if (texts.TryGetValue(key, out text) || english.TryGetValue(key, out text)) return text;
-		return key;
+		return texts.TryGetValue(key, out text) ? text : key;
 	}
 }

@@ -80,13 +80,19 @@ public class PipeSystem : MonoBehaviour
 		Transform current = pipes[1].transform;
 		foreach (Pipe pipe in pipes)
 		{
-			if (pipe.transform != current) pipe.transform.SetParent(current);
+			if (pipe.transform != current)
+			{
+				pipe.transform.SetParent(current);
+			}
 		}
 		current.localPosition = Vector3.zero;
 		current.localRotation = Quaternion.identity;
 		foreach (Pipe pipe in pipes)
 		{
-			if (pipe.transform != current) pipe.transform.SetParent(transform);
+			if (pipe.transform != current)
+			{
+				pipe.transform.SetParent(transform);
+			}
 		}
 	}
 
@@ -97,7 +103,10 @@ public class PipeSystem : MonoBehaviour
 	void fill(Pipe pipe)
 	{
 		int n = made++;
-		if (n < emptyPipeCount) return;
+		if (n < emptyPipeCount)
+		{
+			return;
+		}
 		if (GameModel.GetInstance().isMinigame)
 		{
 			WorldBehaviour.Instance.generateJewel(pipe);

@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -103,8 +102,11 @@ public static class PrefsManager
 		string balls = PlayerPrefs.GetString("balls", "1,1");
 		if (balls != "")
 		{
-			int[] saved = balls.Split(',').Select(int.Parse).ToArray();
-			System.Array.Copy(saved, game.boughtchars, System.Math.Min(saved.Length, game.boughtchars.Length));
+			string[] saved = balls.Split(',');
+			for (int i = 0; i < saved.Length && i < game.boughtchars.Length; i++)
+			{
+				game.boughtchars[i] = int.Parse(saved[i]);
+			}
 		}
 		game.boughtchars[0] = 1;
 	}

@@ -19,12 +19,11 @@ public static class SoundManager
 
 	public static void PlaySound(AudioClip clip)
 	{
-		if (GameAudio != null) GameAudio.effects.PlayOneShot(clip);
+		GameAudio.effects.PlayOneShot(clip);
 	}
 
 	public static void FadeInLoopSound(AudioClip clip)
 	{
-		if (GameAudio == null) return;
 		GameAudio.bgVolume = 1;
 		GameAudio.minVolume = 0.4f;
 		GameAudio.loop.clip = clip;
@@ -34,14 +33,13 @@ public static class SoundManager
 
 	public static void FadeOutBgSound()
 	{
-		if (GameAudio == null) return;
 		GameAudio.bgVolume = -1;
 		GameAudio.minVolume = 0;
 	}
 
 	public static void StopBgSound()
 	{
-		if (GameAudio != null) GameAudio.loop.Stop();
+		GameAudio.loop.Stop();
 	}
 
 	/// <summary>1 switches all sound on, 0 off.</summary>
@@ -49,16 +47,16 @@ public static class SoundManager
 	{
 		muted = on == 0;
 		PrefsManager.saveSound(on);
-		if (GameAudio != null) GameAudio.effects.mute = GameAudio.loop.mute = muted;
+		GameAudio.effects.mute = GameAudio.loop.mute = muted;
 	}
 
 	public static void Pause()
 	{
-		if (GameAudio != null) GameAudio.loop.Pause();
+		GameAudio.loop.Pause();
 	}
 
 	public static void UnPause()
 	{
-		if (GameAudio != null) GameAudio.loop.UnPause();
+		GameAudio.loop.UnPause();
 	}
 }

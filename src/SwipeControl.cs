@@ -41,9 +41,15 @@ public class SwipeControl : MonoBehaviour
 			// Dragging to the left brings the next slot in.
 			int moved = Mathf.RoundToInt((dragStartX - Input.mousePosition.x) / partWidth);
 			currentValue = Mathf.Clamp(dragStartValue + moved, 0, maxValue);
-			if (!Input.GetMouseButton(0)) dragging = false;
+			if (!Input.GetMouseButton(0))
+			{
+				dragging = false;
+			}
 		}
 		smoothValue = Mathf.Lerp(smoothValue, currentValue, 0.2f);
-		if (Mathf.Abs(smoothValue - currentValue) < 0.01f) smoothValue = currentValue;
+		if (Mathf.Abs(smoothValue - currentValue) < 0.01f)
+		{
+			smoothValue = currentValue;
+		}
 	}
 }

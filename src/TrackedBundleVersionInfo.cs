@@ -11,9 +11,4 @@ public class TrackedBundleVersionInfo
 		this.version = version;
 		this.index = index;
 	}
-
-	public override string ToString()
-	{
-		return version;
-	}
 }

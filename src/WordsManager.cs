@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -15,7 +14,7 @@ public class WordsManager
 
 	public WordsManager()
 	{
-		words = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "words.txt")).Select(w => w.Trim().ToUpperInvariant()).Where(w => w != "").ToArray();
+		words = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "words.txt"));
 		wordIndex = PlayerPrefs.GetInt("word", 0) % words.Length;
 		collected = Math.Min(PlayerPrefs.GetInt("letters", 0), Word.Length);
 	}
@@ -49,7 +48,10 @@ public class WordsManager
 
 	public void Collect()
 	{
-		if (WordCompleted) return;
+		if (WordCompleted)
+		{
+			return;
+		}
 		collected++;
 		save();
 		LeanTween.dispatchEvent(GameEvents.COLLECT_LETTER);

@@ -11,12 +11,10 @@ public enum LeanTweenType { notUsed, linear, easeOutQuad, easeInQuad, easeInOutS
 
 public class LTEvent
 {
-	public int id;
 	public object data;
 
-	public LTEvent(int id, object data)
+	public LTEvent(object data)
 	{
-		this.id = id;
 		this.data = data;
 	}
 }
@@ -187,7 +185,7 @@ public class LeanTween
 	public static void dispatchEvent(int eventId, object data)
 	{
 		if (!listeners.TryGetValue(eventId, out var list)) return;
-		var e = new LTEvent(eventId, data);
+		var e = new LTEvent(data);
 		foreach (var callback in list.ToArray())
 			if (list.Contains(callback)) callback(e);
 	}

@@ -64,10 +64,9 @@ namespace UnityEngine
 	public sealed class ParticleSystem : Component
 	{
 		public float duration { get; set; } = 1;
-		public bool isPlaying { get; private set; }
 		/// <summary>Playback time; only Simulate moves it here.</summary>
 		public float time { get; private set; }
-		public void Play() { isPlaying = true; }
+		public void Play() { }
 		public void Simulate(float t, bool withChildren, bool restart) { time = restart ? t : time + t; }
 	}
 

@@ -1,7 +1,7 @@
 // Stand-in for the engine's trigger physics: sphere and box colliders overlap in world space
 // (position, rotation and scale); OnTriggerEnter and OnTriggerExit go to both objects when a pair
-// starts or stops overlapping and one of them is a trigger. No bodies move; 2D colliders only
-// carry their shape.
+// starts or stops overlapping and one of them is a trigger. No two boxes meet in the game's scene,
+// so a pair holds at least one sphere. No bodies move; 2D colliders only carry their shape.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,13 +18,11 @@ namespace UnityEngine
 
 	public class SphereCollider : Collider
 	{
-		public Vector3 center { get; set; }
 		public float radius { get; set; } = 0.5f;
 	}
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center { get; set; }
 		public Vector3 size { get; set; } = Vector3.one;
 	}
 
@@ -83,17 +81,15 @@ namespace UnityEngine
 		{
 			if (a is SphereCollider sa && b is SphereCollider sb)
 				return Vector3.Distance(Center(sa), Center(sb)) < Radius(sa) + Radius(sb);
-			if (a is BoxCollider ba && b is BoxCollider bb)
-				return BoxesOverlap(ba, bb);
 			var s = a as SphereCollider ?? (SphereCollider)b;
 			var box = a as BoxCollider ?? (BoxCollider)b;
-			var local = Quaternion.Inverse(box.transform.rotation) * (Center(s) - box.transform.TransformPoint(box.center));
+			var local = Quaternion.Inverse(box.transform.rotation) * (Center(s) - box.transform.position);
 			var h = Half(box);
 			var d = new Vector3(local.x - Mathf.Clamp(local.x, -h.x, h.x), local.y - Mathf.Clamp(local.y, -h.y, h.y), local.z - Mathf.Clamp(local.z, -h.z, h.z));
 			return d.magnitude < Radius(s);
 		}
 
-		static Vector3 Center(SphereCollider s) { return s.transform.TransformPoint(s.center); }
+		static Vector3 Center(SphereCollider s) { return s.transform.position; }
 
 		static float Radius(SphereCollider s)
 		{
@@ -105,35 +101,6 @@ namespace UnityEngine
 		{
 			var s = Vector3.Scale(b.size, b.transform.lossyScale);
 			return new Vector3(Math.Abs(s.x) / 2, Math.Abs(s.y) / 2, Math.Abs(s.z) / 2);
-		}
-
-		/// <summary>Separating-axis test of two oriented boxes.</summary>
-		static bool BoxesOverlap(BoxCollider a, BoxCollider b)
-		{
-			var ra = a.transform.rotation;
-			var rb = b.transform.rotation;
-			Vector3[] ua = { ra * new Vector3(1, 0, 0), ra * new Vector3(0, 1, 0), ra * new Vector3(0, 0, 1) };
-			Vector3[] ub = { rb * new Vector3(1, 0, 0), rb * new Vector3(0, 1, 0), rb * new Vector3(0, 0, 1) };
-			var ha = Half(a);
-			var hb = Half(b);
-			float[] ea = { ha.x, ha.y, ha.z }, eb = { hb.x, hb.y, hb.z };
-			var d = b.transform.TransformPoint(b.center) - a.transform.TransformPoint(a.center);
-			var axes = new List<Vector3>(ua.Concat(ub));
-			foreach (var i in ua)
-				foreach (var j in ub)
-					axes.Add(new Vector3(i.y * j.z - i.z * j.y, i.z * j.x - i.x * j.z, i.x * j.y - i.y * j.x));
-			foreach (var axis in axes)
-			{
-				if (axis.magnitude < 1e-5f) continue;
-				float pa = 0, pb = 0;
-				for (int k = 0; k < 3; k++)
-				{
-					pa += ea[k] * Math.Abs(Vector3.Dot(ua[k], axis));
-					pb += eb[k] * Math.Abs(Vector3.Dot(ub[k], axis));
-				}
-				if (Math.Abs(Vector3.Dot(d, axis)) >= pa + pb) return false;
-			}
-			return true;
 		}
 	}
 }

@@ -16,7 +16,7 @@ namespace UnityEngine
 		public static void LogError(object message) { Engine.Print("error: " + message); }
 	}
 
-	public enum SystemLanguage { English, Japanese, Chinese, ChineseSimplified, ChineseTraditional, Russian, German, French, Spanish, Unknown }
+	public enum SystemLanguage { English, Japanese, Chinese, ChineseSimplified, ChineseTraditional }
 
 	public static class Application
 	{
@@ -121,14 +121,11 @@ namespace UnityEngine
 
 namespace UnityEngine.Analytics
 {
-	public enum AnalyticsResult { Ok }
-
 	public static class Analytics
 	{
-		public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
+		public static void CustomEvent(string customEventName, IDictionary<string, object> eventData)
 		{
 			Engine.Print("analytics: " + customEventName + " {" + string.Join(", ", eventData.Select(p => p.Key + ": " + p.Value)) + "}");
-			return AnalyticsResult.Ok;
 		}
 	}
 }

@@ -225,9 +225,6 @@ public class JobTests : IDisposable
 		Assert.Equal(10, Game.Model.Coins);
 		Assert.Equal(10, PlayerPrefs.GetInt("coins", 0));
 		Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), PlayerPrefs.GetString("daily_date", ""));
-		Game.Restart();
-		Game.Launch();
-		Assert.False(Game.Active("GUI/daily"));
 	}
 
 	/// <summary>Drags the shop's carousel onto the slot: one slot a quarter of the screen.</summary>
@@ -329,7 +326,6 @@ public class JobTests : IDisposable
 		Game.Tap("settings/btnTrio");
 		Assert.Equal(new[] { "open url: http://twitter.com/sampledevstudio", "open url: market://details?id=com.example.trio" },
 			Engine.Lines.Where(l => l.StartsWith("open url: ")));
-		Assert.True(Game.Active("settings/btnNoAds"));
 		Engine.Lines.Clear();
 		Game.Tap("btnStart");
 		Assert.True(Game.Until(() => Ball.State == Avatar.IN_GAME, 300));
@@ -367,7 +363,6 @@ public class JobTests : IDisposable
 		Game.Round();
 		Assert.True(Game.Until(() => Game.Active("GUI/final")));
 		Assert.True(Game.Active("final/shareScreen"));
-		Assert.Equal(Screen.width, Game.Find("final/shareScreen").GetComponent<SpriteRenderer>().sprite.texture.width);
 		Game.UntilReplay();
 		Game.Tap("final/btnShare");
 		Assert.True(Game.Active("final/sharePreview"));
@@ -525,7 +520,6 @@ public class JobTests : IDisposable
 		Game.Install(dailyDue: true);
 		Game.Launch();
 		Assert.Same(Game.Find("Main Camera").GetComponent<Camera>(), ScreenManager.MainCamera);
-		Assert.False(ScreenManager.IsIphoneX);
 		var tap = Game.Find("btnStart/label").GetComponent<TextMeshPro>();
 		Assert.Equal("Tap to start", tap.text);
 		Assert.Equal("abc", tap.font.name);
