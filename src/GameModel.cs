@@ -81,7 +81,7 @@ public class GameModel
 		}
 	}
 
-	/// <summary>Adds n coins, despite the name; every caller credits.</summary>
+	/// <summary>Adds n coins, despite the name; a negative n pays.</summary>
 	public void debitCrystals(int n)
 	{
 		coins += n;
@@ -168,13 +168,9 @@ public class GameModel
 			{
 				if (boughtchars[id] == 0)
 				{
-					coins -= ItemStatic.COST;
 					lastBought = id;
-					openCharByID(id);
-					if (CrystalBinding != null)
-					{
-						CrystalBinding(coins);
-					}
+					boughtchars[id] = 1;
+					debitCrystals(-ItemStatic.COST);
 					break;
 				}
 			}

@@ -136,9 +136,17 @@ namespace UnityEngine
 		/// <summary>A component added at run time to an active object wakes at once.</summary>
 		internal static void Wake(Component c)
 		{
-			if (loading || !c.owner.activeInHierarchy) return;
-			c.awoken = true;
-			Invoke(c, "Awake", null, false);
+			if (!loading && c.owner.activeInHierarchy) Enable(c);
+		}
+
+		/// <summary>Awake the first time, then OnEnable while the object is still active.</summary>
+		static void Enable(Component c)
+		{
+			if (!c.awoken)
+			{
+				c.awoken = true;
+				Invoke(c, "Awake", null, false);
+			}
 			if (c is Behaviour b && b.enabled && c.owner.activeInHierarchy) Invoke(c, "OnEnable", null, false);
 		}
 
@@ -159,12 +167,7 @@ namespace UnityEngine
 				foreach (var c in o.components.ToArray())
 				{
 					if (!o.activeInHierarchy || c.destroyed) break;
-					if (!c.awoken)
-					{
-						c.awoken = true;
-						Invoke(c, "Awake", null, false);
-					}
-					if (c is Behaviour b && b.enabled && o.activeInHierarchy) Invoke(c, "OnEnable", null, false);
+					Enable(c);
 				}
 			}
 		}
@@ -196,10 +199,7 @@ namespace UnityEngine
 			var active = tree.Where(o => o.activeInHierarchy).ToArray();
 			foreach (var o in tree)
 				foreach (var c in o.components.ToArray())
-				{
-					if (active.Contains(o) && c.awoken && c is Behaviour b && b.enabled) Invoke(c, "OnDisable", null, false);
-					if (c.awoken) Invoke(c, "OnDestroy", null, false);
-				}
+					Retire(c, active.Contains(o));
 			foreach (var o in tree)
 			{
 				foreach (var c in o.components) c.destroyed = true;
@@ -209,10 +209,17 @@ namespace UnityEngine
 			go.transform.Detach();
 		}
 
+		/// <summary>A woken component's last calls: OnDisable when it was on and active, then OnDestroy.</summary>
+		static void Retire(Component c, bool active)
+		{
+			if (!c.awoken) return;
+			if (active && c is Behaviour b && b.enabled) Invoke(c, "OnDisable", null, false);
+			Invoke(c, "OnDestroy", null, false);
+		}
+
 		static void DestroyComponent(Component c, bool active)
 		{
-			if (active && c.awoken && c is Behaviour b && b.enabled) Invoke(c, "OnDisable", null, false);
-			if (c.awoken) Invoke(c, "OnDestroy", null, false);
+			Retire(c, active);
 			c.destroyed = true;
 			c.owner.components.Remove(c);
 		}
