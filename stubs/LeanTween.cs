@@ -61,7 +61,7 @@ public class LTDescr
 		{
 			started = true;
 			if (!hasFrom) from = Get();
-			Call(onStart);
+			if (Live(onStart)) onStart();
 		}
 		passed += dt;
 		float r = time <= 0 ? 1 : Mathf.Clamp01(passed / time);
@@ -76,14 +76,15 @@ public class LTDescr
 			passed = 0;
 			return true;
 		}
-		Call(onComplete);
-		if (onCompleteWithParam != null && !(onCompleteWithParam.Target is UnityEngine.Object o && !o)) onCompleteWithParam(onCompleteParam);
+		if (Live(onComplete)) onComplete();
+		if (Live(onCompleteWithParam)) onCompleteWithParam(onCompleteParam);
 		return false;
 	}
 
-	static void Call(Action a)
+	/// <summary>A callback to call: set, and its target object not destroyed.</summary>
+	static bool Live(Delegate callback)
 	{
-		if (a != null && !(a.Target is UnityEngine.Object o && !o)) a();
+		return callback != null && !(callback.Target is UnityEngine.Object o && !o);
 	}
 
 	tk2dBaseSprite Sprite { get { return sprite ?? target.GetComponent<tk2dBaseSprite>(); } }
