@@ -214,6 +214,9 @@ public static class GameScene
 		item.type = type;
 		var rotater = Obj("rotater", root.transform);
 		item.rotater = rotater.transform;
+		item.collisionSphere = Obj("collisionSphere", rotater.transform).transform;
+		item.primitive = Obj("primitive", rotater.transform).AddComponent<MeshRenderer>();
+		item.primitive.sharedMaterials = new Material[2];
 		var main = Obj("main", rotater.transform, 0, -1);
 		main.AddComponent<MeshRenderer>();
 		var coin = main.AddComponent<Coin>();

@@ -15,7 +15,7 @@ public class ButtonClick : MonoBehaviour
         SoundManager.PlaySound(sound);
     }
     
-    private void Destroy()
+    private void OnDestroy()
     {
         // Unsubscribing works because delegates built from the same method compare equal.
         gameObject.GetComponent<tk2dButton>().ButtonPressedEvent -= new tk2dButton.ButtonHandlerDelegate(click);

@@ -24,14 +24,14 @@ public class ContinueBehaviour : MonoBehaviour
     }
 
     /// <summary>
-    /// After 3 seconds the offer lapses; since stopTimer is never set, skipContinue keeps being
-    /// called every frame from then on.
+    /// After 3 seconds the offer lapses, once.
     /// </summary>
     void Update()
     {
         timer += Time.deltaTime;
         if (timer >= 3 && !stopTimer)
         {
+            stopTimer = true;
             skipContinue();
         }
     }

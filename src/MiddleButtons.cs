@@ -150,6 +150,7 @@ public class MiddleButtons : MonoBehaviour {
 				Debug.Log(trioCount >= 6 || Options.SHOW_TRIO);
 				if(trioCount >= 6 || Options.SHOW_TRIO)
 				{
+					trioCount = 0;
 					SpriteUtil.setX(btnTrio.transform, -3);
 					btnTrio.SetActive(true);
 					LeanTween.moveLocalX(btnTrio, -0.35f, 0.5f).setDelay(0.5f).setEase(LeanTweenType.easeOutBack);

@@ -21,9 +21,12 @@ public class NewBallPopup : MonoBehaviour {
 	private Transform staticCardOff;
 	WorldBehaviour.BallStruct ballStruct;
 	bool changeColor = false;
+	Vector3 animPos;
+	Color bgColor;
 
 	void Awake(){
-		
+		animPos = card.transform.Find("card").localPosition;
+		bgColor = bgAnim.color;
 	}
 	public void ShowRandom()
     {
@@ -70,9 +73,12 @@ public class NewBallPopup : MonoBehaviour {
 		if (ballStruct.isStatic)
 		{
 			anim.gameObject.SetActive(false);
+			staticCard.gameObject.SetActive(true);
+			staticCardOff.gameObject.SetActive(true);
 			cardS.SetSprite("card"+ ballStruct.skin);
 			cardS.color = new Color(1,1,1,0);
 			cardOffS.SetSprite("card"+ ballStruct.skin+"_off");
+			cardOffS.color = new Color(1,1,1,1);
 			card.GetComponent<tk2dSprite>().color = Color.gray;
 			c1 = Color.gray;
 			c2 = ballStruct.color;
@@ -87,10 +93,10 @@ public class NewBallPopup : MonoBehaviour {
         
 		} else{
         
+		anim.gameObject.SetActive(true);
 		anim.GetComponent<FTRuntime.SwfClip>().clip = ballStruct.card;
-        Vector3 localPos = anim.localPosition;
-        // Animated cards are shifted by a per-skin offset; the offset adds up again on each show
-        // because it is applied to the current position.
+        Vector3 localPos = animPos;
+        // Animated cards are shifted by a per-skin offset from the card's place in the scene.
         localPos.x += ballStruct.offset.x;
         localPos.y += ballStruct.offset.y;
         anim.localPosition = localPos;
@@ -100,11 +106,12 @@ public class NewBallPopup : MonoBehaviour {
         card.GetComponent<tk2dSprite>().color = ballStruct.color;
 		}
 
+        LeanTween.cancel(card);
         SpriteUtil.setY(card.transform, 12.09f);
 		LeanTween.moveLocalY(card, -0.12f, 1.8f).setOnComplete(floating).setDelay(0.2f).setEase(LeanTweenType.easeOutExpo);
 
-        // These skin ids get a green background; all others keep whatever colour bgAnim already
-        // has.
+        // These skin ids get a green background; all others the scene's colour.
+        bgAnim.color = bgColor;
         int[] brightSkins = {20, 2, 12, 14, 16, 1, 28, 24, 27 };
         foreach (int s in brightSkins)
         {

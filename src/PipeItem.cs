@@ -81,7 +81,7 @@ public class PipeItem : MonoBehaviour
 		closed = false;
 	}
 
-	void onEnable()
+	void OnEnable()
 	{
 		collisionSphere.localRotation = Quaternion.Euler(0, 0, 0);
 		collideExit();

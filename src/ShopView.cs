@@ -257,7 +257,8 @@ public class ShopView : MonoBehaviour
     private void OpenInstaPage()
     {
         Application.OpenURL("https://www.instagram.com/examplestudio/");
-        LeanTween.delayedCall(1.0f, showTelbetorBall);
+        int slot = pos;
+        LeanTween.delayedCall(1.0f, () => showTelbetorBall(slot));
     }
 
     /// <summary>
@@ -266,6 +267,7 @@ public class ShopView : MonoBehaviour
     /// </summary>
     IEnumerator OpenFacebookPage()
     {
+        int slot = pos;
         Application.OpenURL("fb://page/PAGE-ID");
 
         yield return new WaitForSeconds(1f);
@@ -279,7 +281,7 @@ public class ShopView : MonoBehaviour
             Application.OpenURL("https://www.facebook.com/examplestudio");
         }
         // The ball unlocks a second later, whether the page was opened or not.
-        LeanTween.delayedCall(1.0f, showTelbetorBall);
+        LeanTween.delayedCall(1.0f, () => showTelbetorBall(slot));
     }
 
     bool leftApp = false;
@@ -294,15 +296,20 @@ public class ShopView : MonoBehaviour
         leftApp = pauseStatus;
     }
 
-    /// <summary>
-    /// Unlocks the ball in the current slot and redraws its card.
-    /// </summary>
     void showTelbetorBall()
     {
-        btnSelect.gameObject.SetActive(true);
-        int ballID = WorldBehaviour.Instance.balls[pos].skin;
+        showTelbetorBall(pos);
+    }
+
+    /// <summary>
+    /// Unlocks the ball in the given slot, redraws its card and the buttons of the current slot.
+    /// </summary>
+    void showTelbetorBall(int slot)
+    {
+        int ballID = WorldBehaviour.Instance.balls[slot].skin;
         gameModel.openCharByID(ballID);
-        obj[pos].GetComponent<CharacterView>().init(ballID);
+        obj[slot].GetComponent<CharacterView>().init(ballID);
+        updateButtons();
     }
 
     void openAll()

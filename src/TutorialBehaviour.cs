@@ -17,7 +17,10 @@ public class TutorialBehaviour : MonoBehaviour
 
     void finishRead()
     {
-        Tutorial.State = "wait";
+        if (Tutorial.State != "finish")
+        {
+            Tutorial.State = "wait";
+        }
     }
 
     /// <summary>

@@ -158,12 +158,14 @@ public class LeanTween
 	public static LTDescr rotateZ(GameObject gameObject, float to, float time) { return Add(gameObject, LTDescr.Kind.RotateZ, All(to), time); }
 	public static LTDescr alpha(GameObject gameObject, float to, float time) { return Add(gameObject, LTDescr.Kind.Alpha, All(to), time); }
 	public static LTDescr delayedCall(float delayTime, Action callback) { return Add(null, LTDescr.Kind.Call, Vector3.zero, delayTime).setOnComplete(callback); }
+	public static void cancel(GameObject gameObject) { tweens.RemoveAll(t => t.target == gameObject); }
 
 	/// <summary>Called by the engine once a frame.</summary>
 	internal static void update()
 	{
 		foreach (var t in tweens.ToArray())
 		{
+			if (!tweens.Contains(t)) continue;
 			bool going = false;
 			Engine.Guard(() => going = t.Step());
 			if (!going) tweens.Remove(t);

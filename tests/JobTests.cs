@@ -71,6 +71,13 @@ public class JobTests : IDisposable
 		var camera = Ball.transform.Find("camera").localPosition;
 		Assert.Equal(-1.5f, camera.x, 1);
 		Assert.Equal(1, camera.y, 1);
+		// The gate that stopped the ball is closed; back from the pool on a new pipe, it is open.
+		var gate = Ball.lastCollision.GetComponent<PipeItem>();
+		var pipe = gate.transform.parent.GetComponent<Pipe>();
+		Assert.True(gate.closed);
+		pipe.Generate();
+		gate.Position(pipe);
+		Assert.False(gate.closed);
 	}
 
 	[Fact]
@@ -273,6 +280,30 @@ public class JobTests : IDisposable
 		Game.Tap("newBallPopup/btnClose");
 		Assert.False(Game.Active("GUI/newBallPopup"));
 		Game.UntilReplay();
+		// Shown again for a static card, then twice for an animated one, then a static one.
+		var popup = Game.Find("GUI/newBallPopup").GetComponent<NewBallPopup>();
+		var card = popup.card.transform;
+		var anim = card.Find("card");
+		Vector3 animAt = anim.localPosition;
+		WorldBehaviour.Instance.balls[9].offset = new Vector2(0.5f, 0);
+		Game.Model.debitCrystals(400);
+		foreach (int skin in new[] { 2, 9, 9, 4 })
+		{
+			for (int i = 1; i < WorldBehaviour.Instance.balls.Length; i++)
+			{
+				Game.Model.boughtchars[i] = i == skin ? 0 : 1;
+			}
+			popup.ShowRandom();
+			Engine.Frame();
+			// The card drops from the top, with no bob of the last reveal pulling it back.
+			Assert.True(card.localPosition.y > 12);
+			Engine.Frames(200);
+			bool isStatic = skin % 2 == 0;
+			Assert.Equal(!isStatic, anim.gameObject.activeSelf);
+			Assert.Equal(isStatic, card.Find("staticcard").gameObject.activeSelf);
+			Assert.Equal(isStatic, card.Find("staticcardgrey").gameObject.activeSelf);
+		}
+		Assert.Equal(animAt.x + 0.5f, anim.localPosition.x, 2);
 	}
 
 	[Fact]

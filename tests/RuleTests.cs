@@ -163,10 +163,15 @@ public class RuleTests : IDisposable
 		JobTests.ShopSlot(3);
 		Assert.False(Game.Active("shop/btnSelect"));
 		Game.Tap("shop/btnLike");
-		Engine.Frames(130);
+		// The ball of the liked page, though the player has moved on meanwhile.
+		JobTests.ShopSlot(4);
+		Engine.Frames(60);
 		Assert.Equal(new[] { "open url: fb://page/PAGE-ID", "open url: https://www.facebook.com/examplestudio" },
 			Engine.Lines.Where(l => l.StartsWith("open url: ")));
 		Assert.Equal(1, model.boughtchars[3]);
+		Assert.Equal(0, model.boughtchars[4]);
+		Assert.False(Game.Active("shop/btnSelect"));
+		JobTests.ShopSlot(3);
 		Assert.True(Game.Active("shop/btnSelect"));
 		// One video for ball 5.
 		JobTests.ShopSlot(5);
