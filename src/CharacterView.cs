@@ -63,7 +63,7 @@ public class CharacterView : MonoBehaviour
 	        {
 	        	sprStaticImage.gameObject.SetActive(true);
 	        	sprStaticImage.SetSprite("card" + ballStruct.skin + "_off");
-		        FixPostion(sprStaticImage.transform,ballStruct.offset);
+		        FixPosition(sprStaticImage.transform,ballStruct.offset);
 		        sprGrey.GetComponent<Renderer>().enabled = false;
 			}
 	        else
@@ -85,13 +85,13 @@ public class CharacterView : MonoBehaviour
 	            {
 		            sprStaticImage.gameObject.SetActive(true);
 		            sprStaticImage.SetSprite("card" + ballStruct.skin);
-		            FixPostion(sprStaticImage.transform,ballStruct.offset);
+		            FixPosition(sprStaticImage.transform,ballStruct.offset);
 	            }
 	            else
 	            {
 		            clip.gameObject.SetActive(true);
 		            clip.clip.clip = ballStruct.card;
-		            FixPostion(clip.transform, ballStruct.offset);
+		            FixPosition(clip.transform, ballStruct.offset);
 	            }
 				
 	            bg.GetComponent<tk2dSprite>().color = ballStruct.color;
@@ -113,7 +113,7 @@ public class CharacterView : MonoBehaviour
 	/// Shifts by the skin's offset relative to the current local position, so calling init twice on
 	/// one card adds the offset twice.
 	/// </summary>
-	void FixPostion(Transform t, Vector2 offset)
+	void FixPosition(Transform t, Vector2 offset)
 	{
 		Vector3 pos = t.localPosition;
 		pos.x += offset.x;

@@ -9,14 +9,14 @@ public class FinalWordButton : MonoBehaviour
 
 	void Start () 
     {
-        WordsManager wordsMambager = GameModel.GetInstance().wordsManager;
-        label.text = wordsMambager.GetWord();
+        WordsManager wordsManager = GameModel.GetInstance().wordsManager;
+        label.text = wordsManager.GetWord();
         // The button is clickable and coins look lit only once the word is completed.
-        GetComponent<tk2dButton>().enabled = wordsMambager.WordCompleted;
-        coins.SetActive(wordsMambager.WordCompleted);
-        coins_off.SetActive(!wordsMambager.WordCompleted);
+        GetComponent<tk2dButton>().enabled = wordsManager.WordCompleted;
+        coins.SetActive(wordsManager.WordCompleted);
+        coins_off.SetActive(!wordsManager.WordCompleted);
 
-        Debug.Log(wordsMambager.WordCompleted);
+        Debug.Log(wordsManager.WordCompleted);
 	}
 
 	void Update () 

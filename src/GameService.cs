@@ -20,7 +20,7 @@ public static class GameService
 		report("coins_", COINS_STEPS, GameModel.GetInstance().Coins);
 	}
 
-	public static void reportBounsCoinsAchieve(int coins)
+	public static void reportBonusCoinsAchieve(int coins)
 	{
 		report("bonus_coins_", BONUS_STEPS, coins);
 	}

@@ -25,7 +25,7 @@ public class MiddleButtons : MonoBehaviour {
 	static int videoButtonCount;
 	static int nextballButtonCount;
 	static int sharePreviewCount;
-	static int telbeTorromoCount;
+	static int telbetorPromoCount;
 	static int lettersCount;
 	static int trioCount;
 
@@ -96,7 +96,7 @@ public class MiddleButtons : MonoBehaviour {
 	{
 		videoButtonCount++;
 		prizeButtonCount++;
-		telbeTorromoCount++;
+		telbetorPromoCount++;
 		nextballButtonCount++;
 		sharePreviewCount++;
 		lettersCount++;
@@ -124,10 +124,10 @@ public class MiddleButtons : MonoBehaviour {
 			lettersCount = 0;
 			showButton(btnFinalWord, finishShowButtons);
 		}
-		else if(telbeTorromoCount >= 5) {
+		else if(telbetorPromoCount >= 5) {
 			// The promo square has no middle button, so the bottom buttons are released at once.
 			finishShowButtons();
-			telbeTorromoCount = 0;
+			telbetorPromoCount = 0;
 			float x = Screen.width * 0.3f;
 			float y = Screen.height * 0.15f;
 			if(ScreenManager.IsIphoneX){

@@ -56,7 +56,7 @@ public class MinigameTimer : MonoBehaviour {
                     startTimer = false;
                     lblCoins.SetActive(true);
                     int coins = GameModel.GetInstance().coinsInRound;
-                    GameService.reportBounsCoinsAchieve(coins);
+                    GameService.reportBonusCoinsAchieve(coins);
                     Analytics.CustomEvent("minigame_gameover", new System.Collections.Generic.Dictionary<string, object> { { "coins_in_bonusgame", coins } });
                     if(coins > 0) SoundManager.PlaySound(SoundManager.GameAudio.coin_add);
                     SpriteUtil.updateText(lblCoins.transform, "+" + coins);

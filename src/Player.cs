@@ -259,7 +259,7 @@ public class Player : MonoBehaviour
 		LeanTween.dispatchEvent(GameEvents.GATE, worldRotation);
 	}
 
-	public void resteDistance()
+	public void resetDistance()
 	{
 		tutorialDistance = 0;
 	}

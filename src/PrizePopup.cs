@@ -91,9 +91,9 @@ public class PrizePopup : MonoBehaviour
 
     }
 
-    public void show(bool firsRun)
+    public void show(bool firstRun)
     {
-        prizeList.firstRun = firsRun;
+        prizeList.firstRun = firstRun;
         gameObject.SetActive(true);
 		particle.gameObject.SetActive(false);
         SpriteUtil.setXY(lblCoins.transform, 0.34f, 0);

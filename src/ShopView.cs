@@ -14,7 +14,7 @@ public class ShopView : MonoBehaviour
     public Transform character, btnSelect, btnLike, btnInsta, btnVideo;
     public GameObject lblDailyReward;
     public static bool NEED_RESTART;
-    const int STORE_LENGHT = 19;
+    const int STORE_LENGTH = 19;
     private int pos = 0;
     private Transform[] obj;
     private float minXPos = 0f;

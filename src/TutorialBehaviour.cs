@@ -70,7 +70,7 @@ public class TutorialBehaviour : MonoBehaviour
 
     public void resetDistance()
     {
-        player.resteDistance();
+        player.resetDistance();
     }
 
     public void show(bool b)

@@ -142,20 +142,20 @@ public class WorldBehaviour : MonoBehaviour
             coinTimer = 1;
             int jewelCount = 1;
             float angleAdd = 0;
-            float delimetr = 1;
+            float divisor = 1;
             if (!GameModel.GetInstance().isMinigame)
             {
                 var type = GameModel.GetInstance().wordsManager.GetItemType();
                 PipeItem item = PrefabsManager.Instance.getBlock(type);
                 float segmentAngle = 360f / pipe.pipeSegmentCount;
-                item.Position(pipe, pipe.CurveSegmentCount / delimetr, segmentAngle * angleAdd);
+                item.Position(pipe, pipe.CurveSegmentCount / divisor, segmentAngle * angleAdd);
             }
             else
             {
                 coinTimer = 2;
                 jewelCount = 5;
                 angleAdd = 7.2f;
-                delimetr = 5;
+                divisor = 5;
                 // Minigame grid: 3 rows at 1/5, 2/5 and 3/5 of the curve, each with 4 jewels at
                 // angles j × 7.2 segments (j 1 to 4).
                 for (int i = 1; i <= 3; i++)
@@ -164,7 +164,7 @@ public class WorldBehaviour : MonoBehaviour
                     {
                         PipeItem item = PrefabsManager.Instance.getBlock("jewel");
                         float segmentAngle = 360f / pipe.pipeSegmentCount;
-                        item.Position(pipe, pipe.CurveSegmentCount * i / delimetr, segmentAngle * j * angleAdd);
+                        item.Position(pipe, pipe.CurveSegmentCount * i / divisor, segmentAngle * j * angleAdd);
                     }
                 }
             }
