@@ -78,7 +78,7 @@ public class Avatar : MonoBehaviour
 
 		if (collider.gameObject.name == ItemStatic.COIN)
 		{
-			GameModel.GetInstance().debitCrystals(1);
+			GameModel.GetInstance().addCrystals(1);
 			GameModel.GetInstance().coinsInRound += 1;
 			collider.gameObject.GetComponent<CoinCollider>().collect();
 		}

@@ -41,7 +41,7 @@ public class CoinAnimation : MonoBehaviour
             // it.
             SpriteUtil.enableUI(true);
             gameObject.SetActive(false);
-            GameModel.GetInstance().debitCrystals(_amount);
+            GameModel.GetInstance().addCrystals(_amount);
             if(AnimationComplete != null)
             {
                 AnimationComplete();

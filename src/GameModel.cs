@@ -81,8 +81,8 @@ public class GameModel
 		}
 	}
 
-	/// <summary>Adds n coins, despite the name; a negative n pays.</summary>
-	public void debitCrystals(int n)
+	/// <summary>Adds n coins; a negative n pays.</summary>
+	public void addCrystals(int n)
 	{
 		coins += n;
 		PrefsManager.saveGame();
@@ -170,7 +170,7 @@ public class GameModel
 				{
 					lastBought = id;
 					boughtchars[id] = 1;
-					debitCrystals(-ItemStatic.COST);
+					addCrystals(-ItemStatic.COST);
 					break;
 				}
 			}

@@ -49,7 +49,7 @@ public class PrizeManager
 	/// <summary>Credits the coins of the cell the wheel stopped on.</summary>
 	public void collectReward()
 	{
-		GameModel.GetInstance().debitCrystals(prize.getReward());
+		GameModel.GetInstance().addCrystals(prize.getReward());
 	}
 
 	/// <summary>Tells the listeners at once; the countdown changed.</summary>

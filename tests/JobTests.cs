@@ -286,7 +286,7 @@ public class JobTests : IDisposable
 		var anim = card.Find("card");
 		Vector3 animAt = anim.localPosition;
 		WorldBehaviour.Instance.balls[9].offset = new Vector2(0.5f, 0);
-		Game.Model.debitCrystals(400);
+		Game.Model.addCrystals(400);
 		foreach (int skin in new[] { 2, 9, 9, 4 })
 		{
 			for (int i = 1; i < WorldBehaviour.Instance.balls.Length; i++)

@@ -141,7 +141,7 @@ public class RuleTests : IDisposable
 		model.getRandomCharID();
 		Assert.Equal(50, model.Coins);
 		Assert.Equal(1, new[] { 2, 4 }.Sum(i => model.boughtchars[i]));
-		model.debitCrystals(100);
+		model.addCrystals(100);
 		int second = model.getRandomCharID();
 		Assert.Equal(6, first + second);
 		// The ball for videos is never sold.
