@@ -109,8 +109,8 @@ public class Avatar : MonoBehaviour
 
 	void crash()
 	{
-		// 3 is IN_GAME. The state leaves it at once, so a round ends only once.
-		if (cameraState == 3)
+		// The state leaves IN_GAME at once, so a round ends only once.
+		if (cameraState == IN_GAME)
 		{
 			string key = "finish_game";
 

@@ -121,8 +121,8 @@ public class FinalView : MonoBehaviour {
 	}
 	
 	private void closePrize(LTEvent _event) {
-		// Only data value 1 cancels the prize video and restores the buttons.
-		if((int)_event.data == 1) {
+		// Only the prize video's status cancels it and restores the buttons.
+		if((INCOMPLETE_STATUS)_event.data == INCOMPLETE_STATUS.PRIZE) {
 			LeanTween.removeListener(GameEvents.VIDEO_REWARD_PRIZE, openPrize);
 			LeanTween.removeListener(GameEvents.VIDEO_REWARD_INCOMPLETE, closePrize);
 			SpriteUtil.enableUI(true);

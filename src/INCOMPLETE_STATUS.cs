@@ -1,6 +1,5 @@
 /// <summary>
-/// Which rewarded video was not completed; sent as the data of VIDEO_REWARD_INCOMPLETE. Some
-/// listeners read it as an int: 1 is the prize video, 2 the coins video.
+/// Which rewarded video was not completed; sent as the data of VIDEO_REWARD_INCOMPLETE.
 /// </summary>
 public enum INCOMPLETE_STATUS
 {

@@ -212,8 +212,8 @@ public class MiddleButtons : MonoBehaviour {
 	}
 
 	private void skipMoney(LTEvent _event) {
-		// Only data value 2 closes this button; other values leave the listeners waiting.
-		if((int)_event.data == 2) {
+		// Only the coins video's status closes this button; others leave the listeners waiting.
+		if((INCOMPLETE_STATUS)_event.data == INCOMPLETE_STATUS.COINS) {
 			LeanTween.removeListener(GameEvents.VIDEO_REWARD, showMoney);
 			LeanTween.removeListener(GameEvents.VIDEO_REWARD_INCOMPLETE, skipMoney);
 			SpriteUtil.enableUI(true);

@@ -54,7 +54,7 @@ public class VideoAdBehaviour : MonoBehaviour {
 
     /// <summary>
     /// Listeners are added on each click and removed only by a reward, or by an incomplete result
-    /// with code 2.
+    /// with status COINS.
     /// </summary>
     public void showAd()
     {
@@ -71,9 +71,9 @@ public class VideoAdBehaviour : MonoBehaviour {
 
     void skipMoney(LTEvent _event)
     {
-        // Only status 2 releases the listeners and the UI; any other incomplete code leaves them
-        // waiting.
-        if ((int)_event.data == 2)
+        // Only the coins video's status releases the listeners and the UI; any other incomplete
+        // status leaves them waiting.
+        if ((INCOMPLETE_STATUS)_event.data == INCOMPLETE_STATUS.COINS)
         {
             LeanTween.removeListener(GameEvents.VIDEO_REWARD, showMoney);
             LeanTween.removeListener(GameEvents.VIDEO_REWARD_INCOMPLETE, skipMoney);
