@@ -7,7 +7,7 @@ public class ButtonClick : MonoBehaviour
     void Start()
     {
         // Plays the assigned clip each time the tk2d button is pressed.
-        gameObject.GetComponent<tk2dButton>().ButtonPressedEvent += new tk2dButton.ButtonHandlerDelegate(click);
+        gameObject.GetComponent<tk2dButton>().ButtonPressedEvent += click;
     }
 
     private void click(tk2dButton _button)
@@ -18,6 +18,6 @@ public class ButtonClick : MonoBehaviour
     private void OnDestroy()
     {
         // Unsubscribing works because delegates built from the same method compare equal.
-        gameObject.GetComponent<tk2dButton>().ButtonPressedEvent -= new tk2dButton.ButtonHandlerDelegate(click);
+        gameObject.GetComponent<tk2dButton>().ButtonPressedEvent -= click;
     }
 }

@@ -29,8 +29,7 @@ public class MinigameProgress : MonoBehaviour {
 			game.scoreForMinigame += game.Score;
 			PrefsManager.saveGame();
 			// Target frame in percent, e.g. a total of 150 gives 75.
-			int scale = Mathf.RoundToInt(Mathf.Clamp(game.scoreForMinigame / 200f, 0, 1) * 100);
-			this.scale = scale;
+			scale = Mathf.RoundToInt(Mathf.Clamp(game.scoreForMinigame / 200f, 0, 1) * 100);
 			state = PROGRESS_UP;
 			// Steps so the fill takes about 30 frames, e.g. from 0 to 75 the step is 3. Zero step
 			// means no fill remains.

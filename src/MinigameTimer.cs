@@ -13,7 +13,6 @@ public class MinigameTimer : MonoBehaviour {
     private int seconds = 2;
     private bool startTimer = false;
     private int timer = 0;
-    private static System.Action dg;
 
 	void Start () {
         // The field initialiser is overwritten here, so a round always lasts 20 counted seconds.
@@ -132,7 +131,6 @@ public class MinigameTimer : MonoBehaviour {
         }
         SpriteUtil.updateText(lblTimer.transform, text);
        SpriteUtil.setScaleXY(lblTimer.transform, 3, 3);
-       Transform child = lblTimer.transform.Find("TextMeshPro");
         float dt = 0.5f;
         LeanTween.scale(lblTimer, new Vector2(1, 1), dt).setOnComplete(() => 
         {

@@ -26,7 +26,7 @@ public class NewBallsView : MonoBehaviour {
         obj = new Transform[count];
         for(int i = 0; i < count; i++)
         {
-            Transform ball = Instantiate(character) as Transform;
+            Transform ball = Instantiate(character);
             ball.SetParent(transform);
             ball.GetComponent<CharacterView>().init(i);
             ball.name = "ball"+i;

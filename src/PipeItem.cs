@@ -110,13 +110,13 @@ public class PipeItem : MonoBehaviour
 			r = UnityEngine.Random.Range(-20, 20);
 			break;
 			case "twoway":
-			r = (60) + UnityEngine.Random.Range(-30, 30);
+			r = 60 + UnityEngine.Random.Range(-30, 30);
 			break;
 			case "threeway":
-			r = (60) + UnityEngine.Random.Range(-60, 60);
+			r = 60 + UnityEngine.Random.Range(-60, 60);
 			break;
 			case "fourway":
-			r = (90) + UnityEngine.Random.Range(-45, 45);
+			r = 90 + UnityEngine.Random.Range(-45, 45);
 			break;
 
 			case "eightway":

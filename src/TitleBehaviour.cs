@@ -18,7 +18,7 @@ public class TitleBehaviour : MonoBehaviour {
 		letters[letters.Length - 1].AnimationCompleted += randomRotation;
 		for (int i = 0; i < letters.Length; i++) {
 			tk2dUISpriteAnimator s = letters[i];
-			tk2dBaseSprite spr = s.Sprite as tk2dBaseSprite;
+			tk2dBaseSprite spr = s.Sprite;
 			spr.color = new Color(1, 1, 1, 0);
 			// Ignores time scale so the title fades in even while the game is paused.
 			LeanTween.alpha(spr.gameObject, 1f, 0.5f).setDelay(0.2f)

@@ -11,7 +11,6 @@ public class WorldBehaviour : MonoBehaviour
     public Player player;
     private string prevItemType;
     private int coinTimer = 3;
-    private static System.Action dp;
 
     /// <summary>
     /// Cached lookup; finds the scene instance on first use or after it was destroyed.
@@ -22,7 +21,7 @@ public class WorldBehaviour : MonoBehaviour
         {
             if (instance == null)
             {
-                instance = FindObjectOfType(typeof(WorldBehaviour)) as WorldBehaviour;
+                instance = FindObjectOfType<WorldBehaviour>();
             }
             return instance;
         }
