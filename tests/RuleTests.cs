@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the jobs rest on, related cases together.</summary>
+/// <summary>The rules the scenarios rest on, related cases together.</summary>
 public class RuleTests : IDisposable
 {
 	public void Dispose()
@@ -160,33 +160,33 @@ public class RuleTests : IDisposable
 		Engine.Frames(60);
 		var model = Game.Model;
 		// A like on the page: the app link, a second later the web page, a second later the ball.
-		JobTests.ShopSlot(3);
+		ScenarioTests.ShopSlot(3);
 		Assert.False(Game.Active("shop/btnSelect"));
 		Game.Tap("shop/btnLike");
 		// The ball of the liked page, though the player has moved on meanwhile.
-		JobTests.ShopSlot(4);
+		ScenarioTests.ShopSlot(4);
 		Engine.Frames(60);
 		Assert.Equal(new[] { "open url: fb://page/PAGE-ID", "open url: https://www.facebook.com/examplestudio" },
 			Engine.Lines.Where(l => l.StartsWith("open url: ")));
 		Assert.Equal(1, model.boughtchars[3]);
 		Assert.Equal(0, model.boughtchars[4]);
 		Assert.False(Game.Active("shop/btnSelect"));
-		JobTests.ShopSlot(3);
+		ScenarioTests.ShopSlot(3);
 		Assert.True(Game.Active("shop/btnSelect"));
 		// One video for ball 5.
-		JobTests.ShopSlot(5);
+		ScenarioTests.ShopSlot(5);
 		Assert.Equal("1", Game.Text("shop/btnVideo/count"));
 		Game.Tap("shop/btnVideo");
 		Assert.Equal(1, model.boughtchars[5]);
 		Assert.True(Game.Active("shop/btnSelect"));
 		// A visit to the pictures page.
-		JobTests.ShopSlot(7);
+		ScenarioTests.ShopSlot(7);
 		Game.Tap("shop/btnInsta");
 		Engine.Frames(70);
 		Assert.Contains("open url: https://www.instagram.com/examplestudio/", Engine.Lines);
 		Assert.Equal(1, model.boughtchars[7]);
 		// The daily ball only says where it comes from.
-		JobTests.ShopSlot(13);
+		ScenarioTests.ShopSlot(13);
 		Assert.True(Game.Active("shop/lblDailyReward"));
 		Assert.False(Game.Active("shop/btnSelect") || Game.Active("shop/btnVideo") || Game.Active("shop/btnLike"));
 	}

@@ -9,8 +9,8 @@ using TMPro;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job of shared/DESIGN.md, each played through the host's scene from a fresh install.</summary>
-public class JobTests : IDisposable
+/// <summary>One test for each thing the game does, each played through the host's scene from a fresh install.</summary>
+public class ScenarioTests : IDisposable
 {
 	public void Dispose()
 	{
@@ -29,7 +29,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job01_StartMenuOnLaunch()
+	public void StartMenuOnLaunch()
 	{
 		Game.Install(dailyDue: true, updateSeen: false);
 		Game.Launch();
@@ -52,7 +52,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job02_Round()
+	public void Round()
 	{
 		Game.Install();
 		Game.Round();
@@ -81,7 +81,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job03_Pickups()
+	public void Pickups()
 	{
 		Game.Install();
 		Game.Round();
@@ -98,7 +98,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job04_Tutorial()
+	public void FirstRoundTutorial()
 	{
 		Game.Install(tutorialDone: false);
 		Game.Round();
@@ -131,7 +131,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job05_Continue()
+	public void Continue()
 	{
 		Game.Install();
 		PlayerPrefs.SetInt("games", 1);
@@ -150,7 +150,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job06_RoundEnd()
+	public void RoundEnd()
 	{
 		Game.Install();
 		PlayerPrefs.SetInt("letters", 4);
@@ -175,7 +175,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job07_BonusRound()
+	public void BonusRound()
 	{
 		Game.Install();
 		PlayerPrefs.SetInt("star", 199);
@@ -202,7 +202,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job08_Gift()
+	public void Gift()
 	{
 		Game.Install();
 		PlayerPrefs.SetInt("games", 1);
@@ -222,7 +222,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job09_DailyBonus()
+	public void DailyBonus()
 	{
 		Game.Install(dailyDue: true);
 		Game.Launch();
@@ -244,7 +244,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job10_Shop()
+	public void Shop()
 	{
 		Game.Install();
 		Game.Launch();
@@ -262,7 +262,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job11_NewBall()
+	public void NewBall()
 	{
 		Game.Install();
 		PlayerPrefs.SetInt("coins", 100);
@@ -307,7 +307,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job12_VideoForCoins()
+	public void VideoForCoins()
 	{
 		Game.Install();
 		Game.Launch();
@@ -324,7 +324,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job13_FinalWord()
+	public void FinalWord()
 	{
 		Game.Install();
 		PlayerPrefs.SetInt("letters", 4);
@@ -343,7 +343,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job14_Settings()
+	public void SettingsButtons()
 	{
 		Game.Install();
 		Game.Launch();
@@ -367,7 +367,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job15_Localization()
+	public void Localization()
 	{
 		Environment.SetEnvironmentVariable("GAME_LANGUAGE", "Japanese");
 		try
@@ -388,7 +388,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job16_Share()
+	public void Share()
 	{
 		Game.Install();
 		Game.Round();
@@ -404,7 +404,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job17_Pause()
+	public void Pause()
 	{
 		Game.Install();
 		Game.Round();
@@ -459,7 +459,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job18_SavedProgress()
+	public void SavedProgress()
 	{
 		Game.Install(dailyDue: true);
 		Game.Launch();
@@ -504,7 +504,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job19_SwipeBehaviour()
+	public void CreditsScrolling()
 	{
 		Game.Install();
 		Game.Launch();
@@ -522,7 +522,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job20_CrossPromotionOnceARun()
+	public void CrossPromotionOnceARun()
 	{
 		Game.Install();
 		for (int round = 0; round < 2; round++)
@@ -534,7 +534,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job21_TrackedBundleVersion()
+	public void BuildHistory()
 	{
 		var build = new TrackedBundleVersion();
 		var order = build.history.Cast<TrackedBundleVersionInfo>().Select(v => v.index).ToArray();
@@ -546,7 +546,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job22_SmallComponentsInTheScene()
+	public void SmallComponentsInTheScene()
 	{
 		Game.Install(dailyDue: true);
 		Game.Launch();
@@ -564,7 +564,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job22_UnscaledTimeParticle()
+	public void ParticlesWhilePaused()
 	{
 		Game.Install(dailyDue: true);
 		Game.Launch();
@@ -578,7 +578,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job22_CardIconBehaviour()
+	public void CardIcons()
 	{
 		Game.Install();
 		Game.Launch();
@@ -615,7 +615,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job22_NewBallsView()
+	public void NewBallsStrip()
 	{
 		Game.Install();
 		PlayerPrefs.SetInt("coins", 100);
