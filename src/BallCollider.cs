@@ -19,12 +19,12 @@ public class BallCollider : MonoBehaviour
 	/// the order init is called.
 	/// </summary>
 	public static int OBSTACLE_NUMBER = 0;
-	int ballNumber;
+	int obstacleNumber;
 
 	public void init()
 	{
 		colliders = new Dictionary<string, bool>();
-		ballNumber = OBSTACLE_NUMBER++;
+		obstacleNumber = OBSTACLE_NUMBER++;
 	}
 	// Update is called once per frame
 	void Update()
@@ -37,7 +37,7 @@ public class BallCollider : MonoBehaviour
 	/// </summary>
 	void OnTriggerEnter(Collider collider)
 	{
-		SendMessageUpwards("collideEnter", ballNumber == GameModel.GetInstance().Score);
+		SendMessageUpwards("collideEnter", obstacleNumber == GameModel.GetInstance().Score);
 		var name = collider.gameObject.name;
 		if (colliders.ContainsKey(name))
 		{
@@ -73,6 +73,6 @@ public class BallCollider : MonoBehaviour
 		}
 
 		if (exit)
-			SendMessageUpwards("collideExit", ballNumber == GameModel.GetInstance().Score);
+			SendMessageUpwards("collideExit", obstacleNumber == GameModel.GetInstance().Score);
 	}
 }

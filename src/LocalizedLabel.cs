@@ -38,7 +38,7 @@ public class LocalizedLabel : MonoBehaviour {
     public void setKey(string _key)
     {
         // A null or empty key clears the text instead of looking it up.
-        bool isCorrect = _key != (string.Empty) && _key != null;
+        bool isCorrect = _key != string.Empty && _key != null;
         if (isCorrect)
         {
             key = _key;
